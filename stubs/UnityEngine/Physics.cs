@@ -1,0 +1,259 @@
+// A plain stand-in for the Unity engine, so that the game's scripts build and run here; it is not the engine.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+	public enum ForceMode {
+		Force,
+		Impulse,
+	}
+
+	public struct Ray {
+		public Vector3 origin, direction;
+
+		public Ray (Vector3 origin, Vector3 direction) {
+			this.origin = origin;
+			this.direction = Vector3.Normalize(direction);
+		}
+	}
+
+	public struct RaycastHit {
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+
+		public Transform transform {
+			get { return collider ? collider.transform : null; }
+		}
+
+		public Rigidbody rigidbody {
+			get { return collider ? collider.rigidbody : null; }
+		}
+	}
+
+	public class Collision {
+		public Collider collider;
+	}
+
+	public class ControllerColliderHit {
+		public Vector3 normal;
+	}
+
+	/// <summary>
+	/// An axis-aligned box of the given size around its object's position.
+	/// </summary>
+	public class Collider : Component {
+		public bool enabled = true;
+		public bool isTrigger;
+		public Vector3 size = Vector3.one;
+	}
+
+	public class CharacterController : Collider {
+		/// <summary>
+		/// Moves unless the move would newly overlap a solid collider, which then sends
+		/// OnControllerColliderHit to the mover.
+		/// </summary>
+		public void Move (Vector3 motion) {
+			Collider blocker = Physics.MoveBox(this, motion);
+			if (blocker) {
+				Engine.SendAll(gameObject, "OnControllerColliderHit", new ControllerColliderHit { normal = Physics.Normal(this, blocker) });
+			}
+		}
+	}
+
+	public class Rigidbody : Component {
+		public Vector3 velocity;
+		public float mass = 1;
+		public bool useGravity = true;
+
+		public void AddForce (Vector3 force, ForceMode mode = ForceMode.Force) {
+			velocity += force / mass * (mode == ForceMode.Force ? Time.fixedDeltaTime : 1);
+		}
+
+		public void AddForceAtPosition (Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) {
+			AddForce(force, mode);
+		}
+
+		/// <summary>
+		/// Pushes away from the explosion, less with distance and not at all past the radius; the
+		/// centre is lowered by upwardsModifier, which lifts the push.
+		/// </summary>
+		public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode = ForceMode.Force) {
+			float dist = Vector3.Distance(transform.position, explosionPosition);
+			if (dist <= explosionRadius) {
+				Vector3 centre = explosionPosition - Vector3.up * upwardsModifier;
+				AddForce(Vector3.Normalize(transform.position - centre) * explosionForce * (1 - dist / explosionRadius), mode);
+			}
+		}
+	}
+
+	public static class Physics {
+		const int DefaultRaycastLayers = ~(1 << 2);
+		const float gravity = 9.81f;
+		internal static HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+
+		public static void IgnoreCollision (Collider a, Collider b) {
+			ignored.Add((a, b));
+			ignored.Add((b, a));
+		}
+
+		static IEnumerable<Collider> Colliders () {
+			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
+		}
+
+		static bool Overlap (Collider a, Vector3 at, Collider b, float margin = 0) {
+			Vector3 d = at - b.transform.position;
+			Vector3 reach = (a.size + b.size) / 2;
+			return Math.Abs(d.x) < reach.x + margin && Math.Abs(d.y) < reach.y + margin && Math.Abs(d.z) < reach.z + margin;
+		}
+
+		/// <summary>
+		/// Moves a collider's object in small steps and stops before the first step that would
+		/// newly overlap a solid collider, which it returns.
+		/// </summary>
+		internal static Collider MoveBox (Collider mover, Vector3 motion) {
+			Vector3 start = mover.transform.position;
+			List<Collider> others = Colliders().Where(o => o != mover && !o.isTrigger && !ignored.Contains((mover, o)) && !Overlap(mover, start, o)).ToList();
+			int steps = Math.Max(1, (int)Math.Ceiling(motion.magnitude / 0.25f));
+			for (int i = 1; i <= steps; i++) {
+				Vector3 at = start + motion * ((float)i / steps);
+				foreach (Collider o in others) {
+					if (Overlap(mover, at, o)) {
+						mover.transform.position = start + motion * ((float)(i - 1) / steps);
+						return o;
+					}
+				}
+			}
+			mover.transform.position = start + motion;
+			return null;
+		}
+
+		/// <summary>
+		/// The face of the blocker that the mover stands against, pointing at the mover.
+		/// </summary>
+		internal static Vector3 Normal (Collider mover, Collider blocker) {
+			Vector3 d = mover.transform.position - blocker.transform.position;
+			Vector3 reach = (mover.size + blocker.size) / 2;
+			float[] gap = { Math.Abs(d.x) - reach.x, Math.Abs(d.y) - reach.y, Math.Abs(d.z) - reach.z };
+			int axis = Array.IndexOf(gap, gap.Max());
+			return new Vector3(axis == 0 ? Mathf.Sign(d.x) : 0, axis == 1 ? Mathf.Sign(d.y) : 0, axis == 2 ? Mathf.Sign(d.z) : 0);
+		}
+
+		/// <summary>
+		/// One physics step: rigidbodies move by their velocity and send OnCollisionEnter on first
+		/// contact; triggers send OnTriggerStay while they overlap a body or a character.
+		/// </summary>
+		internal static void Step () {
+			float dt = Time.deltaTime;
+			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
+				if (!body) {
+					continue;
+				}
+				if (body.useGravity) {
+					body.velocity.y -= gravity * dt;
+				}
+				Collider own = body.collider;
+				if (!own || !own.enabled) {
+					body.transform.position += body.velocity * dt;
+					continue;
+				}
+				Collider blocker = MoveBox(own, body.velocity * dt);
+				if (blocker) {
+					body.velocity = Vector3.zero;
+					if (contacts.Add((own, blocker))) {
+						Engine.SendAll(own.gameObject, "OnCollisionEnter", new Collision { collider = blocker });
+						Engine.SendAll(blocker.gameObject, "OnCollisionEnter", new Collision { collider = own });
+					}
+				}
+			}
+			contacts.RemoveWhere(c => !c.Item1 || !c.Item2 || !Overlap(c.Item1, c.Item1.transform.position, c.Item2, 0.05f));
+			List<Collider> all = Colliders().ToList();
+			foreach (Collider trigger in all.Where(c => c.isTrigger)) {
+				foreach (Collider other in all) {
+					if (other != trigger && (other.rigidbody || other is CharacterController) && trigger && other && Overlap(trigger, trigger.transform.position, other)) {
+						Engine.SendAll(trigger.gameObject, "OnTriggerStay", other);
+						Engine.SendAll(other.gameObject, "OnTriggerStay", trigger);
+					}
+				}
+			}
+		}
+
+		public static Collider[] OverlapSphere (Vector3 position, float radius) {
+			return Colliders().Where(c => {
+				Vector3 p = c.transform.position, half = c.size / 2;
+				Vector3 nearest = new Vector3(Math.Clamp(position.x, p.x - half.x, p.x + half.x), Math.Clamp(position.y, p.y - half.y, p.y + half.y), Math.Clamp(position.z, p.z - half.z, p.z + half.z));
+				return Vector3.Distance(nearest, position) <= radius;
+			}).ToArray();
+		}
+
+		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance, int layerMask) {
+			hitInfo = new RaycastHit();
+			bool found = false;
+			foreach (Collider c in Colliders()) {
+				if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) {
+					continue;
+				}
+				if (Hit(ray, c, out float t, out Vector3 normal) && t <= distance && (!found || t < hitInfo.distance)) {
+					found = true;
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, normal = normal, distance = t, collider = c };
+				}
+			}
+			return found;
+		}
+
+		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance) {
+			return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast (Ray ray, float distance, int layerMask) {
+			return Raycast(ray, out RaycastHit hitInfo, distance, layerMask);
+		}
+
+		public static bool Raycast (Vector3 origin, Vector3 direction, float distance, int layerMask) {
+			return Raycast(new Ray(origin, direction), out RaycastHit hitInfo, distance, layerMask);
+		}
+
+		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) {
+			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
+		}
+
+		/// <summary>
+		/// Where a ray enters a box, by the slab method; a box that holds the ray's start is not hit.
+		/// </summary>
+		static bool Hit (Ray ray, Collider c, out float enter, out Vector3 normal) {
+			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z };
+			float[] d = { ray.direction.x, ray.direction.y, ray.direction.z };
+			Vector3 p = c.transform.position;
+			float[] centre = { p.x, p.y, p.z };
+			float[] half = { c.size.x / 2, c.size.y / 2, c.size.z / 2 };
+			enter = float.NegativeInfinity;
+			float exit = float.PositiveInfinity;
+			int axis = -1;
+			normal = Vector3.zero;
+			for (int i = 0; i < 3; i++) {
+				float low = centre[i] - half[i] - o[i], high = centre[i] + half[i] - o[i];
+				if (d[i] == 0) {
+					if (low > 0 || high < 0) {
+						return false;
+					}
+					continue;
+				}
+				float t1 = Math.Min(low / d[i], high / d[i]), t2 = Math.Max(low / d[i], high / d[i]);
+				if (t1 > enter) {
+					enter = t1;
+					axis = i;
+				}
+				exit = Math.Min(exit, t2);
+			}
+			if (axis < 0 || enter < 0 || enter > exit) {
+				return false;
+			}
+			float[] n = new float[3];
+			n[axis] = -Math.Sign(d[axis]);
+			normal = new Vector3(n[0], n[1], n[2]);
+			return true;
+		}
+	}
+}
