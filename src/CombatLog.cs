@@ -25,10 +25,10 @@ public static class CombatLog {
 	}
 	
 	public static void Clear () {
-		name.Equals(string.Empty);
-		score.Equals(0);
-		kills.Equals(0);
-		deaths.Equals(0);
+		System.Array.Clear(name, 0, name.Length);
+		System.Array.Clear(score, 0, score.Length);
+		System.Array.Clear(kills, 0, kills.Length);
+		System.Array.Clear(deaths, 0, deaths.Length);
 	}
 	
 	/// <summary>
@@ -138,9 +138,8 @@ public static class CombatLog {
 				star.lastKill = 0;
 				star.currentKills = 0;
 			}
-			// Banners are shown only when id 0 is the killer, and are requested for every unit in
-			// the loop, not only the killer.
-			if (who == 0) {
+			// Banners are shown only when id 0 is the killer, for the killer's own counts.
+			if (who == 0 && star.id == who) {
 				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CombatHUD>().KillingSpree(star.spree, true);
 				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CombatHUD>().KillingSpree(star.currentKills, false);
 			}

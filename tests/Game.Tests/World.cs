@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +31,31 @@ static class World {
 		GameOptions.musicVolume = 1;
 		Levels.Register();
 		Application.LoadLevel(level);
+		Engine.Frame();
+	}
+
+	public static List<Engine.Drawn> Drawn (string kind, string text = null) {
+		return Engine.drawn.Where(d => d.kind == kind && (text == null || d.text == text)).ToList();
+	}
+
+	public static bool Shows (string text) {
+		return Engine.drawn.Any(d => d.text == text);
+	}
+
+	/// <summary>
+	/// Clicks a drawn item at a fraction of its width, on a frame that then runs.
+	/// </summary>
+	public static void Click (Engine.Drawn item, float across = 0.5f) {
+		Engine.Click(item.rect.x + item.rect.width * across, item.rect.y + item.rect.height / 2);
+		Engine.Frame();
+	}
+
+	public static void Click (string button, int index = 0) {
+		Click(Drawn("Button", button)[index]);
+	}
+
+	public static void Press (string key) {
+		Engine.Press(key);
 		Engine.Frame();
 	}
 
