@@ -13,6 +13,8 @@ public static class Program {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Levels.Register();
 		Application.LoadLevel(0);
+		// The level loads at the end of the first frame and draws on the second.
+		Frame();
 		Frame();
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {
