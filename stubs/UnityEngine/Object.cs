@@ -42,18 +42,14 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Puts an active copy of a GameObject (or of a component's GameObject) into the scene.
+		/// Puts an active copy of a GameObject, components and children, into the scene.
 		/// </summary>
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			GameObject source = original is Component c ? c.gameObject : (GameObject)original;
-			GameObject copy = source.Copy(null);
+			GameObject copy = ((GameObject)original).Copy(null);
 			copy.active = true;
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.Awaken(copy);
-			if (original is Component) {
-				return copy.GetComponents().First(k => k.GetType() == original.GetType());
-			}
 			return copy;
 		}
 
@@ -106,9 +102,6 @@ namespace UnityEngine {
 			this.name = name;
 			Add(new Transform());
 			Engine.objects.Add(this);
-		}
-
-		public GameObject () : this("New Game Object") {
 		}
 
 		public Transform transform {

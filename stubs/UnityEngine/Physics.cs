@@ -33,7 +33,6 @@ namespace UnityEngine {
 	}
 
 	public class Collision {
-		public Collider collider;
 	}
 
 	public class ControllerColliderHit {
@@ -163,8 +162,8 @@ namespace UnityEngine {
 				if (blocker) {
 					body.velocity = Vector3.zero;
 					if (contacts.Add((own, blocker))) {
-						Engine.SendAll(own.gameObject, "OnCollisionEnter", new Collision { collider = blocker });
-						Engine.SendAll(blocker.gameObject, "OnCollisionEnter", new Collision { collider = own });
+						Engine.SendAll(own.gameObject, "OnCollisionEnter", new Collision());
+						Engine.SendAll(blocker.gameObject, "OnCollisionEnter", new Collision());
 					}
 				}
 			}
