@@ -75,12 +75,8 @@ namespace UnityEngine {
 		/// Empties the scene, the levels, input and clocks.
 		/// </summary>
 		public static void Reset () {
-			foreach (GameObject o in objects.ToList()) {
-				Object.DestroyImmediate(o);
-			}
+			ClearScene();
 			levels.Clear();
-			delayedDestroys.Clear();
-			Physics.ignored.Clear();
 			Input.pending.Clear();
 			Input.held.Clear();
 			Input.axes.Clear();
@@ -151,13 +147,17 @@ namespace UnityEngine {
 			}
 		}
 
-		static void Load (int index) {
-			pendingLevel = -1;
+		static void ClearScene () {
 			foreach (GameObject o in objects.ToList()) {
 				Object.DestroyImmediate(o);
 			}
 			delayedDestroys.Clear();
 			Physics.ignored.Clear();
+		}
+
+		static void Load (int index) {
+			pendingLevel = -1;
+			ClearScene();
 			Application.loadedLevelName = levels[index].name;
 			building = true;
 			levels[index].build();
