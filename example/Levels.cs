@@ -107,11 +107,11 @@ public static class Levels {
 		hud.bloodTimeMax = 1;
 		player.AddComponent<CharacterMotor>();
 		player.AddComponent<CharacterController>().size = new Vector3(1, 2, 1);
-		player.AddComponent<MouseLook>();
+		player.AddComponent<MouseLook>().followMouseY = false;
 		player.AddComponent<AudioSource>();
 		GameObject view = Thing("camera", new Vector3(0, 1.6f, -10), player.transform);
 		view.AddComponent<Camera>();
-		view.AddComponent<MouseLook>();
+		view.AddComponent<MouseLook>().followMouseX = false;
 		view.AddComponent<AudioListener>();
 		Thing("launch", new Vector3(0.3f, 1.4f, -9.5f), view.transform);
 		Thing("spree_sounds", player.transform.position, player.transform).AddComponent<AudioSource>();
