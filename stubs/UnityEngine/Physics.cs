@@ -49,14 +49,17 @@ namespace UnityEngine {
 	}
 
 	public class CharacterController : Collider {
+		public bool isGrounded { get; private set; }
+
 		/// <summary>
-		/// Moves unless the move would newly overlap a solid collider, which then sends
-		/// OnControllerColliderHit to the mover.
+		/// Moves as far as the move is free and slides along what blocks it, which sends
+		/// OnControllerColliderHit to the mover for each face that blocked it.
 		/// </summary>
 		public void Move (Vector3 motion) {
-			Collider blocker = Physics.MoveBox(this, motion);
-			if (blocker) {
-				Engine.SendAll(gameObject, "OnControllerColliderHit", new ControllerColliderHit { normal = Physics.Normal(this, blocker) });
+			var hits = Physics.MoveBox(this, motion);
+			isGrounded = hits.Any(h => h.normal.y > 0);
+			foreach (var hit in hits) {
+				Engine.SendAll(gameObject, "OnControllerColliderHit", new ControllerColliderHit { normal = hit.normal });
 			}
 		}
 	}
@@ -90,6 +93,7 @@ namespace UnityEngine {
 	public static class Physics {
 		const int DefaultRaycastLayers = ~(1 << 2);
 		const float gravity = 9.81f;
+		const float skin = 0.001f;
 		internal static HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
@@ -108,36 +112,61 @@ namespace UnityEngine {
 			return Math.Abs(d.x) < reach.x + margin && Math.Abs(d.y) < reach.y + margin && Math.Abs(d.z) < reach.z + margin;
 		}
 
-		/// <summary>
-		/// Moves a collider's object in small steps and stops before the first step that would
-		/// newly overlap a solid collider, which it returns.
-		/// </summary>
-		internal static Collider MoveBox (Collider mover, Vector3 motion) {
-			Vector3 start = mover.transform.position;
-			List<Collider> others = Colliders().Where(o => o != mover && !o.isTrigger && !ignored.Contains((mover, o)) && !Overlap(mover, start, o)).ToList();
-			int steps = Math.Max(1, (int)Math.Ceiling(motion.magnitude / 0.25f));
-			for (int i = 1; i <= steps; i++) {
-				Vector3 at = start + motion * ((float)i / steps);
-				foreach (Collider o in others) {
-					if (Overlap(mover, at, o)) {
-						mover.transform.position = start + motion * ((float)(i - 1) / steps);
-						return o;
-					}
-				}
-			}
-			mover.transform.position = start + motion;
-			return null;
+		static IEnumerable<Collider> Solids (Collider mover) {
+			return Colliders().Where(o => o != mover && !o.isTrigger && !ignored.Contains((mover, o)));
+		}
+
+		static float[] Axes (Vector3 v) {
+			return new float[] { v.x, v.y, v.z };
+		}
+
+		static Vector3 Axis (int i, float length) {
+			return new Vector3(i == 0 ? length : 0, i == 1 ? length : 0, i == 2 ? length : 0);
 		}
 
 		/// <summary>
-		/// The face of the blocker that the mover stands against, pointing at the mover.
+		/// Moves a collider's object along x, then y, then z, each as far as it is free of the solid
+		/// colliders that it does not already overlap, and stops a skin short of the nearest one;
+		/// returns each blocker with the normal of the face that stopped the move.
 		/// </summary>
-		internal static Vector3 Normal (Collider mover, Collider blocker) {
-			Vector3 d = mover.transform.position - blocker.transform.position;
-			Vector3 reach = (mover.size + blocker.size) / 2;
-			float[] gap = { Math.Abs(d.x) - reach.x, Math.Abs(d.y) - reach.y, Math.Abs(d.z) - reach.z };
-			int axis = Array.IndexOf(gap, gap.Max());
-			return new Vector3(axis == 0 ? Mathf.Sign(d.x) : 0, axis == 1 ? Mathf.Sign(d.y) : 0, axis == 2 ? Mathf.Sign(d.z) : 0);
+		internal static List<(Collider blocker, Vector3 normal)> MoveBox (Collider mover, Vector3 motion) {
+			Vector3 start = mover.transform.position;
+			List<Collider> others = Solids(mover).Where(o => !Overlap(mover, start, o)).ToList();
+			var hits = new List<(Collider, Vector3)>();
+			float[] at = Axes(start), move = Axes(motion);
+			for (int i = 0; i < 3; i++) {
+				float end = at[i] + move[i];
+				Collider blocker = null;
+				foreach (Collider o in others) {
+					float[] p = Axes(o.transform.position), reach = Axes((mover.size + o.size) / 2);
+					bool meets = move[i] * (p[i] - at[i]) > 0 && Math.Min(at[i], end) < p[i] + reach[i] && Math.Max(at[i], end) > p[i] - reach[i];
+					for (int j = 0; j < 3; j++) {
+						meets &= j == i || Math.Abs(at[j] - p[j]) < reach[j];
+					}
+					if (meets) {
+						end = p[i] - Math.Sign(move[i]) * (reach[i] + skin);
+						blocker = o;
+					}
+				}
+				at[i] = end;
+				if (blocker) {
+					hits.Add((blocker, Axis(i, -Math.Sign(move[i]))));
+				}
+			}
+			mover.transform.position = new Vector3(at[0], at[1], at[2]);
+			return hits;
+		}
+
+		/// <summary>
+		/// Pushes a body out of each solid collider that it overlaps, the shortest way.
+		/// </summary>
+		static void PushOut (Collider own) {
+			foreach (Collider o in Solids(own).Where(c => Overlap(own, own.transform.position, c))) {
+				float[] d = Axes(own.transform.position - o.transform.position), reach = Axes((own.size + o.size) / 2);
+				float[] depth = { reach[0] - Math.Abs(d[0]), reach[1] - Math.Abs(d[1]), reach[2] - Math.Abs(d[2]) };
+				int i = Array.IndexOf(depth, depth.Min());
+				own.transform.position += Axis(i, Mathf.Sign(d[i]) * (depth[i] + skin));
+			}
 		}
 
 		/// <summary>
@@ -158,9 +187,9 @@ namespace UnityEngine {
 					body.transform.position += body.velocity * dt;
 					continue;
 				}
-				Collider blocker = MoveBox(own, body.velocity * dt);
-				if (blocker) {
-					body.velocity = Vector3.zero;
+				PushOut(own);
+				foreach (var (blocker, normal) in MoveBox(own, body.velocity * dt)) {
+					body.velocity -= normal * Vector3.Dot(body.velocity, normal);
 					if (contacts.Add((own, blocker))) {
 						Engine.SendAll(own.gameObject, "OnCollisionEnter", new Collision());
 						Engine.SendAll(blocker.gameObject, "OnCollisionEnter", new Collision());
