@@ -40,6 +40,13 @@ public class ArenaTests {
 		Engine.Run(1);
 		Assert.True(bot.walkStep > -1);
 		Assert.True(Vector3.Distance(seen, bot.transform.position) > 2);
+
+		World.Load(1);
+		Engine.Run(60);
+		foreach (AIscript each in Object.FindObjectsOfType<AIscript>().Where(a => a.GetComponent<UnitStatus>().alive)) {
+			Vector3 at = each.transform.position;
+			Assert.True(at.y > 0.9f && System.Math.Abs(at.x) < 29.5f && System.Math.Abs(at.z) < 29.5f);
+		}
 	}
 
 	[Fact]
@@ -79,6 +86,13 @@ public class ArenaTests {
 		Assert.True(missile.GetComponent<AudioSource>().isPlaying);
 		Engine.Run(0.6f);
 		Assert.False(missile);
+
+		missile = (GameObject)Object.Instantiate(prefab, player.transform.position + new Vector3(0, 1, 4), Quaternion.identity);
+		missile.transform.LookAt(player.transform.position + new Vector3(0, -1, 4));
+		Engine.Run(0.5f);
+		Assert.True(player.transform.position.y > 1.1f);
+		Engine.Run(2);
+		Assert.Equal(1, player.transform.position.y, 2);
 
 		missile = (GameObject)Object.Instantiate(prefab, new Vector3(0, 10, 0), Quaternion.identity);
 		missile.transform.LookAt(new Vector3(0, 20, 0));

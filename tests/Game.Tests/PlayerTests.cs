@@ -39,11 +39,14 @@ public class PlayerTests {
 		Assert.False(old);
 
 		Transform crate = World.Get<DecorScript>("crate").transform;
-		crate.rigidbody.useGravity = false;
-		crate.position = new Vector3(0, 1.6f, -7);
+		Engine.SetAxis("Mouse X", 1.5f);
+		Engine.SetAxis("Mouse Y", -0.25f);
+		Engine.Run(0.25f);
+		Engine.SetAxis("Mouse X", 0);
+		Engine.SetAxis("Mouse Y", 0);
 		Assert.Equal(1, Fire(unit, 1));
 		Engine.Run(0.5f);
-		Assert.True(crate.position.z > -6.9f);
+		Assert.True(crate.position.x > 7);
 
 		World.Press("4");
 		Assert.Equal("Rocket launcher_preview", player.preview.name);
@@ -76,6 +79,17 @@ public class PlayerTests {
 		Engine.Run(1);
 		Assert.InRange(player.transform.position.z, -29, -28.5f);
 		Assert.Equal(Vector3.zero, player.additionForce);
+
+		Engine.SetAxis("Mouse X", 1);
+		Engine.Run(0.75f);
+		Engine.SetAxis("Mouse X", 0);
+		Assert.Equal(1, player.transform.Find("camera").TransformDirection(Vector3.forward).x, 3);
+		Vector3 seen = player.transform.position;
+		Engine.SetAxis("Vertical", 1);
+		Engine.SetAxis("Horizontal", 1);
+		Engine.Run(0.5f);
+		Assert.Equal(2.83f, player.transform.position.x - seen.x, 2);
+		Assert.Equal(seen.z, player.transform.position.z, 3);
 	}
 
 	[Fact]
