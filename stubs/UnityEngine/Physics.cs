@@ -131,14 +131,13 @@ namespace UnityEngine {
 		/// </summary>
 		internal static List<(Collider blocker, Vector3 normal)> MoveBox (Collider mover, Vector3 motion) {
 			Vector3 start = mover.transform.position;
-			List<Collider> others = Solids(mover).Where(o => !Overlap(mover, start, o)).ToList();
+			var others = Solids(mover).Where(o => !Overlap(mover, start, o)).Select(o => (o, Axes(o.transform.position), Axes((mover.size + o.size) / 2))).ToList();
 			var hits = new List<(Collider, Vector3)>();
 			float[] at = Axes(start), move = Axes(motion);
 			for (int i = 0; i < 3; i++) {
 				float end = at[i] + move[i];
 				Collider blocker = null;
-				foreach (Collider o in others) {
-					float[] p = Axes(o.transform.position), reach = Axes((mover.size + o.size) / 2);
+				foreach (var (o, p, reach) in others) {
 					bool meets = move[i] * (p[i] - at[i]) > 0 && Math.Min(at[i], end) < p[i] + reach[i] && Math.Max(at[i], end) > p[i] - reach[i];
 					for (int j = 0; j < 3; j++) {
 						meets &= j == i || Math.Abs(at[j] - p[j]) < reach[j];
@@ -251,11 +250,7 @@ namespace UnityEngine {
 		/// Where a ray enters a box, by the slab method; a box that holds the ray's start is not hit.
 		/// </summary>
 		static bool Hit (Ray ray, Collider c, out float enter, out Vector3 normal) {
-			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z };
-			float[] d = { ray.direction.x, ray.direction.y, ray.direction.z };
-			Vector3 p = c.transform.position;
-			float[] centre = { p.x, p.y, p.z };
-			float[] half = { c.size.x / 2, c.size.y / 2, c.size.z / 2 };
+			float[] o = Axes(ray.origin), d = Axes(ray.direction), centre = Axes(c.transform.position), half = Axes(c.size / 2);
 			enter = float.NegativeInfinity;
 			float exit = float.PositiveInfinity;
 			int axis = -1;
@@ -278,9 +273,7 @@ namespace UnityEngine {
 			if (axis < 0 || enter < 0 || enter > exit) {
 				return false;
 			}
-			float[] n = new float[3];
-			n[axis] = -Math.Sign(d[axis]);
-			normal = new Vector3(n[0], n[1], n[2]);
+			normal = Axis(axis, -Math.Sign(d[axis]));
 			return true;
 		}
 	}
