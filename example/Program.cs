@@ -39,7 +39,7 @@ public static class Program {
 				Engine.Release(words[1]);
 				break;
 				case "axis":
-				Engine.SetAxis(words[1], float.Parse(words[2]));
+				Engine.SetAxis(string.Join(" ", words, 1, words.Length - 2), float.Parse(words[words.Length - 1]));
 				break;
 				case "click":
 				Engine.Click(float.Parse(words[1]), float.Parse(words[2]));
