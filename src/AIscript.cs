@@ -130,7 +130,7 @@ public class AIscript : MonoBehaviour {
 		// With nothing targeted and no path, the bot walks to a random waypoint and marks the trip
 		// as roaming.
 		if (walkStep == -1 & bonus == null & enemy == null & WaySystem != null){
-			GoTo(WaySystem.GetComponent<DeikstraSystem>().Waypoints[Random.Range(0, WaySystem.Waypoints.Length-1)].mesh.position);
+			GoTo(WaySystem.GetComponent<DeikstraSystem>().Waypoints[Random.Range(0, WaySystem.Waypoints.Length)].mesh.position);
 			isRoam = true;
 		}
 	}
@@ -178,7 +178,7 @@ public class AIscript : MonoBehaviour {
 						Physics.IgnoreCollision(msl.collider, collider);
 					}
 					if (hitblyat.transform.GetComponent<UnitStatus>()){
-						hitblyat.transform.GetComponent<UnitStatus>().ApplyDamage(gun.Damage * (difficult/2), state.id);
+						hitblyat.transform.GetComponent<UnitStatus>().ApplyDamage(gun.Damage * (difficult/2f), state.id);
 					}
 					if (gun.touchEffect){
 						GameObject exp = (GameObject)Instantiate(gun.touchEffect, hitblyat.point, new Quaternion (hitblyat.normal.x, hitblyat.normal.y, hitblyat.normal.z, 0));
@@ -239,7 +239,7 @@ public class AIscript : MonoBehaviour {
 			newVec = end;
 		}
 		if (walkStep == 0 & WaySystem != null){
-			if (Vector3.Distance(transform.position, end)<Vector3.Distance(WaySystem.Waypoints[walkStep].mesh.position, end)){
+			if (Vector3.Distance(transform.position, end)<Vector3.Distance(WaySystem.Waypoints[walkPath[walkStep]].mesh.position, end)){
 				if (!Physics.Raycast(new Ray(transform.position, Vector3.Normalize(end - transform.position)), Vector3.Distance(transform.position, end), 3)){
 					newVec = end;
 				}
@@ -251,7 +251,7 @@ public class AIscript : MonoBehaviour {
 		// On the last leg, if the goal is nearer than the waypoint and in sight, the bot cuts
 		// straight to it.
 		if (walkStep == 0 & WaySystem != null){
-			if (Vector3.Distance(transform.position, MoveVec)<Vector3.Distance(WaySystem.Waypoints[walkStep].mesh.position, MoveVec)){
+			if (Vector3.Distance(transform.position, MoveVec)<Vector3.Distance(WaySystem.Waypoints[walkPath[walkStep]].mesh.position, MoveVec)){
 				if (SeeVec(MoveVec)){
 					newVec = MoveVec;
 				}

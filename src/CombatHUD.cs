@@ -47,7 +47,7 @@ public class CombatHUD : MonoBehaviour {
 			// During the first 30% of the banner time the text starts larger and shrinks down to
 			// 72.
 			if (spreeTime / maxSpreeTime > 0.7f) {
-				additionalSize = (int)(((spreeTime - maxSpreeTime * 0.7f) / maxSpreeTime * 0.3f) * 204);
+				additionalSize = (int)(((spreeTime - maxSpreeTime * 0.7f) / (maxSpreeTime * 0.3f)) * 204);
 			}
 			
 			GUI.skin.label.fontSize = 72 + additionalSize;

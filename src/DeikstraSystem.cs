@@ -28,7 +28,7 @@ public class DeikstraSystem : MonoBehaviour {
 	}
 
 	void CreateWaypoint (int number){
-		Waypoints[number].mesh.parent = Waypoints[number].mesh.transform;
+		Waypoints[number].mesh.parent = transform;
 	}
 
 	/// <summary>

@@ -34,7 +34,10 @@ private float lifetime = 0;
 	}
 	
 	void OnCollisionEnter (Collision col) {
-		Boom();
+		// Collisions still reach the script once it is disabled, so only the first one explodes.
+		if (enabled) {
+			Boom();
+		}
 	}
 	
 	void Optimization () {
@@ -72,8 +75,9 @@ private float lifetime = 0;
 		foreach (Collider col in cols) {
 			if (col.rigidbody) {
 				
-				if (col.rigidbody.GetComponent<UnitStatus>()) {
-					float index = 1 - Vector3.Distance(rigidbody.transform.position, transform.position) / (radius);
+				// The tagged player was hurt above; others take damage within radius, as the player does.
+				if (col.rigidbody.GetComponent<UnitStatus>() && col.gameObject.tag != "Player" && Vector3.Distance(col.rigidbody.transform.position, transform.position) < radius) {
+					float index = 1 - Vector3.Distance(col.rigidbody.transform.position, transform.position) / (radius);
 					col.rigidbody.GetComponent<UnitStatus>().ApplyDamage(damage * index, id);
 				}
 				// Other missiles are not pushed, so nearby shots keep their course.

@@ -167,8 +167,8 @@ public class PlayerControl : MonoBehaviour {
 						effect.transform.Translate(hit.normal*0.1f);
 					}
 				}
-				gameObject.layer = 0;
 			}
+			gameObject.layer = 0;
 		}
 	}
 

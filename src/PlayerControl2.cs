@@ -86,8 +86,8 @@ public class PlayerControl2 : MonoBehaviour {
 				audio.volume = GameOptions.soundVolume;
 				audio.Play();
 			}
-			// Layer 3 keeps the rays, masked to layers 0 and 1, off the shooter; each ray resets
-			// to layer 0.
+			// Layer 3 keeps the rays, masked to layers 0 and 1, off the shooter; the volley ends
+			// back on layer 0.
 			gameObject.layer = 3;
 			for(int i=0;i<guns.guns[selectedWeapon].shoots;i++)
 			{
@@ -128,8 +128,8 @@ public class PlayerControl2 : MonoBehaviour {
 						effect.transform.Translate(hit.normal*0.1f);
 					}
 				}
-				gameObject.layer = 0;
 			}
+			gameObject.layer = 0;
 		}
 	}
 

@@ -126,8 +126,8 @@ public class PlayerControll : MonoBehaviour {
 						effect.transform.Translate(hit.normal*0.1f);
 					}
 				}
-				gameObject.layer = 0;
 			}
+			gameObject.layer = 0;
 		}
 	}
 

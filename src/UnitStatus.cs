@@ -37,7 +37,7 @@ public class UnitStatus : MonoBehaviour {
 	void Start () {
 		if(transform.GetComponent<AIscript>()){
 			if(transform.GetComponent<AIscript>()){
-				name =	GameBrain.names[Random.Range(0,GameBrain.names.Length-1)];
+				name =	GameBrain.names[Random.Range(0,GameBrain.names.Length)];
 			}
 			id = GameBrain.lastUnitID;
 			GameBrain.units.Add(this);

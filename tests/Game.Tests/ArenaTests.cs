@@ -32,6 +32,7 @@ public class ArenaTests {
 		AIscript bot = World.Get<AIscript>("Bot_0");
 		UnitStatus player = World.Get<UnitStatus>("Player");
 		Assert.Equal("Rifle_preview", bot.preview.name);
+		bot.difficult = 1;
 		Engine.Run(1);
 		Assert.True(player.health < 100);
 		Assert.True(bot.GetComponent<UnitStatus>().Ammo.Sum() < 250);
@@ -81,7 +82,7 @@ public class ArenaTests {
 		Assert.False(missile.renderer.enabled);
 		Assert.InRange(player.health, 40, 60);
 		Assert.True(player.GetComponent<PlayerControll>().additionForce.x < -5);
-		Assert.True(bot.health < 100);
+		Assert.Equal(100, bot.health);
 		Assert.Equal("boom", missile.GetComponent<AudioSource>().clip.name);
 		Assert.True(missile.GetComponent<AudioSource>().isPlaying);
 		Engine.Run(0.6f);
@@ -100,6 +101,17 @@ public class ArenaTests {
 		Assert.True(missile);
 		Engine.Run(0.2f);
 		Assert.False(missile);
+
+		player.transform.position = new Vector3(2, 1, 8);
+		missile = (GameObject)Object.Instantiate(prefab, new Vector3(0, 1, 6), Quaternion.identity);
+		missile.transform.LookAt(new Vector3(0, 0, 9.3f));
+		int health = player.health;
+		for (int i = 0; i < 60 && player.health == health; i++) {
+			Engine.Frame();
+		}
+		health = player.health;
+		Engine.Run(0.3f);
+		Assert.Equal(health, player.health);
 	}
 
 	[Fact]
