@@ -109,6 +109,7 @@ public class ArenaTests {
 		for (int i = 0; i < 60 && player.health == health; i++) {
 			Engine.Frame();
 		}
+		Assert.True(player.health < health);
 		health = player.health;
 		Engine.Run(0.3f);
 		Assert.Equal(health, player.health);
