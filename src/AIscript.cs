@@ -31,11 +31,11 @@ public class AIscript : MonoBehaviour {
 	/// </summary>
 	public int walkStep = -1;
 
-	Vector3 newVec;
+	Vector3 walkTarget;
 	int[] walkPath;
 
 	bool isRoam;
-	Vector3 MoveVec;
+	Vector3 goal;
 
 	float wayDebugDist = 3;
 	public float debugDist = 0.5f;
@@ -48,7 +48,7 @@ public class AIscript : MonoBehaviour {
         gunscontrol = GameObject.FindGameObjectWithTag("Game").GetComponent<GunController>();
 		state = transform.GetComponent<UnitStatus>();
 		if (GameObject.FindGameObjectWithTag("WaypointSystem")) {
-			WaySystem = GameObject.FindGameObjectWithTag("WaypointSystem").gameObject.GetComponent<DeikstraSystem>();
+			WaySystem = GameObject.FindGameObjectWithTag("WaypointSystem").GetComponent<DeikstraSystem>();
 		}
 		// The preview is half scale and parented to launch so it follows the muzzle.
 		preview = (GameObject)Instantiate(gunscontrol.guns[selectedWeapon].preview, transform.FindChild("launch").position, transform.FindChild("launch").transform.rotation);
@@ -72,7 +72,7 @@ public class AIscript : MonoBehaviour {
             }
 			isRoam = false;
 		}
-        Debug.Log(state.name + " " + newVec);
+        Debug.Log(state.name + " " + walkTarget);
 		if (enemy !=null){ 
 			isRoam = false;
 			if (enemy.alive == false){
@@ -98,22 +98,22 @@ public class AIscript : MonoBehaviour {
 	}
 
 	void Roaming(){
-		List<float> priorty = new List<float>();
-		priorty.Add (killPriority);
-		priorty.Add(runPriority);
-		priorty.Add(weaponPriority);
-		priorty.Add(armorPriority);
+		List<float> priorities = new List<float>();
+		priorities.Add (killPriority);
+		priorities.Add(runPriority);
+		priorities.Add(weaponPriority);
+		priorities.Add(armorPriority);
 		// Priorities are searched highest first. A search that finds a visible target returns
 		// false, and the later searches are skipped.
-		priorty.Sort();
-		priorty.Reverse();
+		priorities.Sort();
+		priorities.Reverse();
         bonus = null;
         enemy = null;
 		bool wayFound = true;
 		// Matching is by float value. At health 80 runPriority is (200-80)/10 = 12, equal to
 		// killPriority, so both entries take the enemy branch. weaponPriority matches none of the
 		// first three and runs the ammo search.
-		foreach(var item in priorty){
+		foreach(var item in priorities){
 			if (item == killPriority & wayFound){
 				wayFound = LookingForEnemy();
 			}
@@ -130,7 +130,7 @@ public class AIscript : MonoBehaviour {
 		// With nothing targeted and no path, the bot walks to a random waypoint and marks the trip
 		// as roaming.
 		if (walkStep == -1 & bonus == null & enemy == null & WaySystem != null){
-			GoTo(WaySystem.GetComponent<DeikstraSystem>().Waypoints[Random.Range(0, WaySystem.Waypoints.Length)].mesh.position);
+			GoTo(WaySystem.Waypoints[Random.Range(0, WaySystem.Waypoints.Length)].mesh.position);
 			isRoam = true;
 		}
 	}
@@ -157,33 +157,33 @@ public class AIscript : MonoBehaviour {
                 audio.Play();
             }
 			for(int i = 0; i<gun.shoots; i++){
-				Vector3 sVect = Vector3.Normalize(enemy.transform.position - transform.FindChild("launch").position);
+				Vector3 direction = Vector3.Normalize(enemy.transform.position - transform.FindChild("launch").position);
 				// Spread jitters each axis of the unit direction by up to Recoil/600.1, so Recoil
 				// 60 gives about ±0.1.
-				sVect.x += Random.Range(-gun.Recoil/600.1f, gun.Recoil/600.1f);
-				sVect.y += Random.Range(-gun.Recoil/600.1f, gun.Recoil/600.1f);
-				sVect.z += Random.Range(-gun.Recoil/600.1f, gun.Recoil/600.1f);
-				Ray ouuch = new Ray(transform.FindChild("launch").position, sVect);
-				RaycastHit hitblyat;
+				direction.x += Random.Range(-gun.Recoil/600.1f, gun.Recoil/600.1f);
+				direction.y += Random.Range(-gun.Recoil/600.1f, gun.Recoil/600.1f);
+				direction.z += Random.Range(-gun.Recoil/600.1f, gun.Recoil/600.1f);
+				Ray ray = new Ray(transform.FindChild("launch").position, direction);
+				RaycastHit hit;
 				// Layer mask 3 tests layers 0 and 1 only. Hits beyond 500 units are ignored.
-				if (Physics.Raycast(ouuch, out hitblyat, 500, 3)){
-					if (hitblyat.transform.GetComponent<DecorScript>()){
-						hitblyat.transform.GetComponent<DecorScript>().Shoot(transform.position, hitblyat.point, gun.Force);
+				if (Physics.Raycast(ray, out hit, 500, 3)){
+					if (hit.transform.GetComponent<DecorScript>()){
+						hit.transform.GetComponent<DecorScript>().Shoot(transform.position, hit.point, gun.Force);
 					}
 					if (gun.missile){
 						GameObject msl = (GameObject)Instantiate(gun.missile, transform.FindChild("launch").position, transform.FindChild("head").transform.rotation);
-						msl.transform.LookAt(hitblyat.point);
+						msl.transform.LookAt(hit.point);
 						msl.transform.GetComponent<MissileScript>().id = state.id;
 						// Stops the missile from colliding with the bot that fired it.
 						Physics.IgnoreCollision(msl.collider, collider);
 					}
-					if (hitblyat.transform.GetComponent<UnitStatus>()){
-						hitblyat.transform.GetComponent<UnitStatus>().ApplyDamage(gun.Damage * (difficult/2f), state.id);
+					if (hit.transform.GetComponent<UnitStatus>()){
+						hit.transform.GetComponent<UnitStatus>().ApplyDamage(gun.Damage * (difficult/2f), state.id);
 					}
 					if (gun.touchEffect){
-						GameObject exp = (GameObject)Instantiate(gun.touchEffect, hitblyat.point, new Quaternion (hitblyat.normal.x, hitblyat.normal.y, hitblyat.normal.z, 0));
+						GameObject effect = (GameObject)Instantiate(gun.touchEffect, hit.point, new Quaternion (hit.normal.x, hit.normal.y, hit.normal.z, 0));
 						// Moves the effect 0.1 units out along the surface normal.
-						exp.transform.Translate(new Vector3(hitblyat.normal.x, hitblyat.normal.y, hitblyat.normal.z)*0.1f);
+						effect.transform.Translate(hit.normal*0.1f);
 					}
 				}
 			}
@@ -221,27 +221,26 @@ public class AIscript : MonoBehaviour {
 	/// </summary>
 	void GoTo(Vector3 end){
 		if (WaySystem == null){
-			newVec = end;
+			walkTarget = end;
 			walkStep = 0;
 			return;
 		}
-       DeikstraSystem system = WaySystem;
        // The path runs from stop to start, so the last index is the waypoint nearest the bot.
-       walkPath = system.SmartMoveTo(transform.position, end);
+       walkPath = WaySystem.SmartMoveTo(transform.position, end);
        walkStep = walkPath.Length - 1;
-		MoveVec = end;
-       newVec = new Vector3(
+		goal = end;
+       walkTarget = new Vector3(
             WaySystem.Waypoints[walkPath[walkStep]].mesh.position.x,
             transform.position.y,
             WaySystem.Waypoints[walkPath[walkStep]].mesh.position.z);
 		// On a one-node path that is already reached, the bot heads straight for the goal.
-		if ((Vector3.Distance(newVec, transform.position)<debugDist & walkStep == 0)){
-			newVec = end;
+		if ((Vector3.Distance(walkTarget, transform.position)<debugDist & walkStep == 0)){
+			walkTarget = end;
 		}
 		if (walkStep == 0 & WaySystem != null){
 			if (Vector3.Distance(transform.position, end)<Vector3.Distance(WaySystem.Waypoints[walkPath[walkStep]].mesh.position, end)){
 				if (!Physics.Raycast(new Ray(transform.position, Vector3.Normalize(end - transform.position)), Vector3.Distance(transform.position, end), 3)){
-					newVec = end;
+					walkTarget = end;
 				}
 			}
 		}
@@ -251,21 +250,21 @@ public class AIscript : MonoBehaviour {
 		// On the last leg, if the goal is nearer than the waypoint and in sight, the bot cuts
 		// straight to it.
 		if (walkStep == 0 & WaySystem != null){
-			if (Vector3.Distance(transform.position, MoveVec)<Vector3.Distance(WaySystem.Waypoints[walkPath[walkStep]].mesh.position, MoveVec)){
-				if (SeeVec(MoveVec)){
-					newVec = MoveVec;
+			if (Vector3.Distance(transform.position, goal)<Vector3.Distance(WaySystem.Waypoints[walkPath[walkStep]].mesh.position, goal)){
+				if (SeeVec(goal)){
+					walkTarget = goal;
 				}
 			}
 		}
 		// Height is ignored, so waypoints at another height still count as reached.
-		if (Distance2(transform.position, newVec) > debugDist){
-			transform.LookAt(newVec);
+		if (Distance2(transform.position, walkTarget) > debugDist){
+			transform.LookAt(walkTarget);
             transform.rotation= new Quaternion(0, transform.rotation.y, 0, transform.rotation.w);
 			transform.Translate(Vector3.forward*speed*Time.deltaTime);
 		}else{
 			walkStep--;
 			if (walkStep > -1){
-                newVec = new Vector3(
+                walkTarget = new Vector3(
                     WaySystem.Waypoints[walkPath[walkStep]].mesh.position.x,
                     transform.position.y,
                     WaySystem.Waypoints[walkPath[walkStep]].mesh.position.z);
@@ -382,8 +381,8 @@ public class AIscript : MonoBehaviour {
 	/// </summary>
 	bool See (Transform item){
 		item.gameObject.layer = 3;
-		RaycastHit hitblyat;
-		if (!Physics.Raycast(transform.position, item.position - transform.position, out hitblyat, Vector3.Distance(item.position, transform.position), 3)) {
+		RaycastHit hit;
+		if (!Physics.Raycast(transform.position, item.position - transform.position, out hit, Vector3.Distance(item.position, transform.position), 3)) {
 			item.gameObject.layer = 0;
 			return true;
 		}
@@ -398,8 +397,8 @@ public class AIscript : MonoBehaviour {
 		if (Vector3.Distance(transform.position, item)<=debugDist){
 			return true;
 		}
-		RaycastHit hitblyat;
-		if (!Physics.Raycast(transform.position, item - transform.position, out hitblyat, Vector3.Distance(item, transform.position), 3)) {
+		RaycastHit hit;
+		if (!Physics.Raycast(transform.position, item - transform.position, out hit, Vector3.Distance(item, transform.position), 3)) {
 			return true;
 		}
 		return false;
