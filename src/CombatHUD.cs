@@ -104,14 +104,14 @@ public class CombatHUD : MonoBehaviour {
 	/// </summary>
 	public void KillingSpree (int spree, bool longer) {
 		SpreeController spreeControl = GameObject.FindGameObjectWithTag("Game").GetComponent<SpreeController>();
-		foreach (Spree every in spreeControl.sprees) {
-			if (every.kills == spree && every.longer == longer) {
-				spreeText = every.text;
-				spreeTime = every.time;
-				maxSpreeTime = every.time;
+		foreach (Spree entry in spreeControl.sprees) {
+			if (entry.kills == spree && entry.longer == longer) {
+				spreeText = entry.text;
+				spreeTime = entry.time;
+				maxSpreeTime = entry.time;
 				// Sound plays only if the player has a child named spree_sounds.
 				if (GameObject.FindGameObjectWithTag("Player").transform.FindChild("spree_sounds")) {
-					GameObject.FindGameObjectWithTag("Player").transform.FindChild("spree_sounds").audio.clip = every.sound;
+					GameObject.FindGameObjectWithTag("Player").transform.FindChild("spree_sounds").audio.clip = entry.sound;
 					GameObject.FindGameObjectWithTag("Player").transform.FindChild("spree_sounds").audio.volume = GameOptions.soundVolume;
 					GameObject.FindGameObjectWithTag("Player").transform.FindChild("spree_sounds").audio.Play();
 				}

@@ -107,9 +107,9 @@ public static class CombatLog {
 	
 	public static string GetName (int id) {
 		// Returns an empty string when no unit has this id.
-		foreach (UnitStatus star in GameBrain.units) {
-			if (star.id == id) {
-				return star.name;
+		foreach (UnitStatus unit in GameBrain.units) {
+			if (unit.id == id) {
+				return unit.name;
 			}
 		}
 		
@@ -121,27 +121,27 @@ public static class CombatLog {
 	/// to zero.
 	/// </summary>
 	public static void SpreeUpdate (int who, int whom) {
-		foreach (UnitStatus star in GameBrain.units) {
-			if (star.id == who) {
-				if (star.lastKill < 10) {
-					star.currentKills ++;
+		foreach (UnitStatus unit in GameBrain.units) {
+			if (unit.id == who) {
+				if (unit.lastKill < 10) {
+					unit.currentKills ++;
 				}
 				else {
-					star.currentKills = 0;
+					unit.currentKills = 0;
 				}
-				star.spree ++;
-				star.lastKill = 0;
+				unit.spree ++;
+				unit.lastKill = 0;
 				
 			}
-			if (star.id == whom) {
-				star.spree = 0;
-				star.lastKill = 0;
-				star.currentKills = 0;
+			if (unit.id == whom) {
+				unit.spree = 0;
+				unit.lastKill = 0;
+				unit.currentKills = 0;
 			}
 			// Banners are shown only when id 0 is the killer, for the killer's own counts.
-			if (who == 0 && star.id == who) {
-				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CombatHUD>().KillingSpree(star.spree, true);
-				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CombatHUD>().KillingSpree(star.currentKills, false);
+			if (who == 0 && unit.id == who) {
+				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CombatHUD>().KillingSpree(unit.spree, true);
+				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CombatHUD>().KillingSpree(unit.currentKills, false);
 			}
 		}
 	}

@@ -23,16 +23,16 @@ public static class GameBrain {
     /// </summary>
     public static void Clear()
     {
-        bool f = false;
+        bool hadUnits = false;
 		foreach(UnitStatus item in units){
 			if (item.transform.GetComponent<AIscript>()){
 				item.gameObject.active = false;
 			}else{
 				item.gameObject.active = false;
 			}
-            f = true;
+            hadUnits = true;
 		}
-        if (f)
+        if (hadUnits)
         {
             health.Clear();
             armor.Clear();

@@ -75,9 +75,9 @@ public class UnitStatus : MonoBehaviour {
 		}
 	}
 	
-	public void ApplyDamage(float damage, int id2){
+	public void ApplyDamage(float damage, int attackerId){
 		// Damage a unit does to itself is quartered.
-		if(id == id2){
+		if(id == attackerId){
 			damage/=4;
 		}
 		// While there is armour, health takes half the damage and armour takes all of it. For
@@ -91,7 +91,7 @@ public class UnitStatus : MonoBehaviour {
 		}
 		// This check runs before armour is clamped.
 		if(health <= 0){
-			Death(id2);
+			Death(attackerId);
 		}
 		if(armor<0){
 			armor = 0;
@@ -101,18 +101,18 @@ public class UnitStatus : MonoBehaviour {
 		}
 	}
 	
-	public void ApplyBonus(int hp, bool hu, int arm, int[] amo){
+	public void ApplyBonus(int hp, bool healthUp, int arm, int[] ammo){
 		health += hp;
-		// Unless hu is set, a heal that would go over 100 is undone entirely. For example, 90 + 25
+		// Unless healthUp is set, a heal that would go over 100 is undone entirely. For example, 90 + 25
 		// = 115 stays at 90.
-		if(health>100&&!hu){
+		if(health>100&&!healthUp){
 			health-=hp;
 		}
 		armor +=arm;
 		
-		// amo must have at least Ammo.Length entries.
+		// ammo must have at least Ammo.Length entries.
 		for(int a = 0; a<Ammo.Length;a++){
-			Ammo[a]+=amo[a];
+			Ammo[a]+=ammo[a];
 		}
 		
 		if(health>200){
@@ -123,13 +123,13 @@ public class UnitStatus : MonoBehaviour {
 		}
 		
 	}
-	public void Death(int id2){
+	public void Death(int killerId){
 		if(transform.GetComponent<AIscript>()){
 			Destroy(transform.GetComponent<AIscript>().preview);
 		}
 		audio.Stop();
-		CombatLog.Killed(id2, id);
-		CombatLog.SpreeUpdate(id2,id);
+		CombatLog.Killed(killerId, id);
+		CombatLog.SpreeUpdate(killerId,id);
 		// The unit stays out of GameBrain.units until Revive adds it back.
 		GameBrain.units.Remove(this);
 		transform.collider.enabled = false;
