@@ -9,7 +9,7 @@ public class DeikstraSystem : MonoBehaviour {
 	public Waypoint[] Waypoints;
 	public Edge[] Edges;
 
-	int t;
+	int next;
 	float min;
 
 	// Use this for initialization
@@ -74,7 +74,7 @@ public class DeikstraSystem : MonoBehaviour {
 	/// </summary>
 	public int[] SmartMoveTo(Vector3 start, Vector3 stop){
 		Restart ();
-		t = 0;
+		next = 0;
 
 		int startID = Nearest (start);
 		int stopID = Nearest (stop);
@@ -83,7 +83,7 @@ public class DeikstraSystem : MonoBehaviour {
 		Waypoints[cur].weight = 0;
 		
 
-		while(t!= -1)
+		while(next!= -1)
 		{
 		for (int i = 0; i < Waypoints.Length; i++){
 			for (int j = 0; j < Edges.Length; j++){
@@ -96,38 +96,38 @@ public class DeikstraSystem : MonoBehaviour {
 				}
 			}
 			Waypoints[cur].IsCheck = true;
-			// Nodes at 30000 or more, including unreached ones at 99999, are never picked, and t =
+			// Nodes at 30000 or more, including unreached ones at 99999, are never picked, and next =
 			// -1 ends the loop.
 			min = 30000;
-			t = -1;
+			next = -1;
 			for (int i = 0; i < Waypoints.Length; i++){
 				if (Waypoints[i].weight < min & Waypoints[i].IsCheck == false){
 					min = Waypoints[i].weight;
-					t = i;
+					next = i;
 					cur = i;
 				}
 			}
 		}
-		int j2 = stopID;
-		int k = 1;
+		int node = stopID;
+		int length = 1;
 		// An unreachable stop keeps Predok -1, so the path is just [stopID].
-		while (Waypoints[j2].Predok != -1)
+		while (Waypoints[node].Predok != -1)
 		{
-			k++; 
-			j2 = Waypoints[j2].Predok;
+			length++; 
+			node = Waypoints[node].Predok;
 		}
-		int[] Path = new int[k];
-		for (int i = 0; i < k; i++){
+		int[] Path = new int[length];
+		for (int i = 0; i < length; i++){
 			Path[i] = 0;
 		}
-		j2 = stopID;
-		int h = 0;
-		Path[h] = j2;
-		while (Waypoints[j2].Predok != -1)
+		node = stopID;
+		int index = 0;
+		Path[index] = node;
+		while (Waypoints[node].Predok != -1)
 		{
-			h++; 
-			j2 = Waypoints[j2].Predok;
-			Path[h] = j2;
+			index++; 
+			node = Waypoints[node].Predok;
+			Path[index] = node;
 		}
 		// Resets the shared waypoint state so the next search starts clean.
 		Restart ();
@@ -138,7 +138,7 @@ public class DeikstraSystem : MonoBehaviour {
 		int cur = start;
 		Waypoints[cur].weight = 0;
 
-		while(t!= -1)
+		while(next!= -1)
 		{
 			for (int i = 0; i < Waypoints.Length; i++){
 				for (int j = 0; j < Edges.Length; j++){
@@ -152,11 +152,11 @@ public class DeikstraSystem : MonoBehaviour {
 			}
 			Waypoints[cur].IsCheck = true;
 			min = 30000;
-			t = -1;
+			next = -1;
 			for (int i = 0; i < Waypoints.Length; i++){
 				if (Waypoints[i].weight < min & Waypoints[i].IsCheck == false){
 					min = Waypoints[i].weight;
-					t = i;
+					next = i;
 					cur = i;
 				}
 			}

@@ -10,9 +10,9 @@ public class Map {
 	/// <summary>
 	/// Builds a map entry without a preview; the menu checks preview before drawing it.
 	/// </summary>
-	public Map (string nam, int i, int maxPlayer) {
-		name = nam;
-		id = i;
+	public Map (string mapName, int mapId, int maxPlayer) {
+		name = mapName;
+		id = mapId;
 		maxPlayers = maxPlayer;
 	}
 }

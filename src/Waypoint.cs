@@ -13,10 +13,10 @@ public class Waypoint
     /// </summary>
     public float weight = 99999;
 
-    public Waypoint(Transform Nesh, int Id)
+    public Waypoint(Transform Mesh, int Id)
     {
         id = Id;
-        mesh = Nesh;
+        mesh = Mesh;
         IsCheck = false;
         weight = 999999f;
         Predok = -1;
