@@ -51,7 +51,7 @@ private float lifetime = 0;
 	void Boom () {
 		
 		if (touchEffect != null) {
-			GameObject effect = Instantiate(touchEffect, transform.position, Quaternion.identity) as GameObject;
+			Instantiate(touchEffect, transform.position, Quaternion.identity);
 			
 		}
 		

@@ -44,7 +44,7 @@ public class PlayerControll : MonoBehaviour {
 		// zero once its length falls under 5.
 		transform.GetComponent<CharacterController> ().Move (additionForce * Time.deltaTime);
 		additionForce *= 0.97f;
-		if (Vector3.Distance (additionForce, new Vector3 (0, 0, 0)) < 5f)
+		if (Vector3.Distance (additionForce, Vector3.zero) < 5f)
 						additionForce = Vector3.zero;
 
 		Shooting ();
