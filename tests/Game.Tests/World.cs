@@ -21,9 +21,7 @@ static class World {
 		GameBrain.ammo.Clear();
 		GameBrain.lastUnitID = 0;
 		GameBrain.unitCount = 0;
-		foreach (Array a in new Array[] { CombatLog.name, CombatLog.score, CombatLog.kills, CombatLog.deaths }) {
-			Array.Clear(a);
-		}
+		CombatLog.Clear();
 		GameOptions.players = players;
 		GameOptions.roundTime = 300;
 		GameOptions.mouseSensivity = 2;
